@@ -60,13 +60,13 @@ public class globalTouchManager : MonoBehaviour {
 
 	IEnumerator touchManager () {
 		
-		// A touch counts when the first finger lifts, the mouse when it is pressed; tapEnabled
-		// gates both.
+		// A touch counts when the first finger lifts, the mouse when it is pressed with no finger
+		// down, so a touch's simulated mouse press isn't counted too; tapEnabled gates both.
 		if(Input.touches.Length > 0 && Input.touches[0].phase == TouchPhase.Ended && tapEnabled) {
 
 			ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
 		}
-		else if(Input.GetMouseButtonDown(0) && tapEnabled){
+		else if(Input.touches.Length == 0 && Input.GetMouseButtonDown(0) && tapEnabled){
 
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		}

@@ -43,9 +43,8 @@ public class levelselectmanager : MonoBehaviour {
 	
 		inputManager();
 
-		// GetKey is true on every frame the key is held, so a held Escape starts quitLevel again
-		// each frame.
-		if(Input.GetKey(KeyCode.Escape)){
+		// GetKeyDown is true only on the frame the key goes down, so a held Escape quits once.
+		if(Input.GetKeyDown(KeyCode.Escape)){
 			StartCoroutine(quitLevel("menu"));
 		}
 	}

@@ -42,7 +42,7 @@ public class menuManager : MonoBehaviour {
 		
 		inputManager();
 
-		if(Input.GetKey(KeyCode.Escape)){
+		if(Input.GetKeyDown(KeyCode.Escape)){
 			// An interstitial is requested before the "quit" scene is loaded.
 			ReklamScript.applovinInterstitial();
 			StartCoroutine(quitLevel("quit"));

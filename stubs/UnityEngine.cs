@@ -396,10 +396,15 @@ namespace UnityEngine {
 	/// <summary>
 	/// Only touches and keys come in, each for one frame; the mouse is never pressed.
 	/// </summary>
+	/// <summary>
+	/// As on a phone, the mouse is simulated from the first touch: down when it begins, up when it
+	/// ends.
+	/// </summary>
 	public static class Input {
 
 		internal static Touch[] touchesThisFrame = new Touch[0];
 		internal static KeyCode? keyThisFrame;
+		internal static bool keyWentDown;
 		public static Vector3 mousePosition;
 
 		public static Touch[] touches {
@@ -410,12 +415,16 @@ namespace UnityEngine {
 			return keyThisFrame == key;
 		}
 
+		public static bool GetKeyDown (KeyCode key) {
+			return keyWentDown && keyThisFrame == key;
+		}
+
 		public static bool GetMouseButtonDown (int button) {
-			return false;
+			return touchesThisFrame.Length > 0 && touchesThisFrame[0].phase == TouchPhase.Began;
 		}
 
 		public static bool GetMouseButtonUp (int button) {
-			return false;
+			return touchesThisFrame.Length > 0 && touchesThisFrame[0].phase == TouchPhase.Ended;
 		}
 	}
 
@@ -580,20 +589,26 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// A touch that ends on the object, for one frame.
+		/// A touch on the object that begins in one frame and ends in the next.
 		/// </summary>
 		public static void Tap (GameObject target) {
 			Vector3 p = target.transform.position;
-			Input.touchesThisFrame = new[] { new Touch { phase = TouchPhase.Ended, position = new Vector2(p.x, p.z) } };
-			Frame();
+			Input.mousePosition = new Vector3(p.x, p.z, 0.0f);
+			foreach(TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Ended }){
+				Input.touchesThisFrame = new[] { new Touch { phase = phase, position = new Vector2(p.x, p.z) } };
+				Frame();
+			}
 		}
 
 		/// <summary>
-		/// A key held for one frame.
+		/// A key held for the given number of frames.
 		/// </summary>
-		public static void Press (KeyCode key) {
-			Input.keyThisFrame = key;
-			Frame();
+		public static void Press (KeyCode key, int frames = 1) {
+			for(int i = 0; i < frames; i++){
+				Input.keyThisFrame = key;
+				Input.keyWentDown = i == 0;
+				Frame();
+			}
 		}
 
 		public static void DrawGizmos () {

@@ -70,8 +70,8 @@ public class MenuTests : SceneTest {
 	[Fact]
 	public void EscapeShowsAnInterstitialAndQuits () {
 		open("menu");
-		Host.Press(KeyCode.Escape);
-		Assert.Contains("interstitial shown", log.ToString());
+		Host.Press(KeyCode.Escape, 3);
+		Assert.Equal(2, log.ToString().Split("interstitial shown").Length);
 		Host.Wait(0.5f);
 		Assert.Equal("quit", scene);
 	}
@@ -112,6 +112,7 @@ public class BattleTests : SceneTest {
 	public void TapsHalfThenFullSelectAndTheDeactivatorClearsAll () {
 		tap("homeBase");
 		Assert.True(bases("homeBase").isHalfSelected);
+		Assert.Equal(1, globalTouchManager.selectionLevel);
 		Assert.True(bases("airBase").isHighlighted && bases("outlanderBase").isHighlighted);
 		Assert.False(bases("enemyBase").isHighlighted);
 		Assert.Equal(-4.35f, Host.Find("selectionCircle").transform.position.z, 3);
