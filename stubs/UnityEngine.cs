@@ -394,11 +394,8 @@ namespace UnityEngine {
 	}
 
 	/// <summary>
-	/// Only touches and keys come in, each for one frame; the mouse is never pressed.
-	/// </summary>
-	/// <summary>
-	/// As on a phone, the mouse is simulated from the first touch: down when it begins, up when it
-	/// ends.
+	/// Touches and keys come in from the Host. As on a phone, the mouse is simulated from the first
+	/// touch: down when it begins, up when it ends.
 	/// </summary>
 	public static class Input {
 
@@ -592,10 +589,10 @@ namespace UnityEngine {
 		/// A touch on the object that begins in one frame and ends in the next.
 		/// </summary>
 		public static void Tap (GameObject target) {
-			Vector3 p = target.transform.position;
-			Input.mousePosition = new Vector3(p.x, p.z, 0.0f);
+			Vector2 at = new Vector2(target.transform.position.x, target.transform.position.z);
+			Input.mousePosition = at;
 			foreach(TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Ended }){
-				Input.touchesThisFrame = new[] { new Touch { phase = phase, position = new Vector2(p.x, p.z) } };
+				Input.touchesThisFrame = new[] { new Touch { phase = phase, position = at } };
 				Frame();
 			}
 		}
