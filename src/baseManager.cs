@@ -53,7 +53,7 @@ public class baseManager : MonoBehaviour {
 
 		units -= totalSelectedUnits;
 
-		GameObject _troop = Instantiate(troop, transform.position, transform.rotation) as GameObject;
+		GameObject _troop = Instantiate(troop, transform.position, transform.rotation);
 
 		_troop.GetComponent<troopMover>().troopAlliance = (troopMover.troopSide)baseAlliance;
 		_troop.GetComponent<troopMover>().troopAppliance = (troopMover.troopType)baseAppliance;

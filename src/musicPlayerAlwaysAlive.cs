@@ -13,7 +13,7 @@ public class musicPlayerAlwaysAlive : MonoBehaviour {
 		{
 			initFirstInstance = true;
 
-			GameObject musicPlayerStatic = Instantiate(musicPlayerObject, transform.position, transform.rotation) as GameObject;
+			GameObject musicPlayerStatic = Instantiate(musicPlayerObject, transform.position, transform.rotation);
 
 			musicPlayerStatic.name = "musicPlayerStatic";
 
