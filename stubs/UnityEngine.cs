@@ -408,10 +408,6 @@ namespace UnityEngine {
 			get { return touchesThisFrame; }
 		}
 
-		public static bool GetKey (KeyCode key) {
-			return keyThisFrame == key;
-		}
-
 		public static bool GetKeyDown (KeyCode key) {
 			return keyWentDown && keyThisFrame == key;
 		}
